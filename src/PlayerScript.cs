@@ -343,6 +343,7 @@ public class PlayerScript : MonoBehaviour
             }
 
             playerController.SetBool("isMoving", false);
+            rb.velocity = Vector3.zero;
         }
     }
 
