@@ -10,7 +10,7 @@ public class PlayerScript : MonoBehaviour
     public Image dialogImage;
     public GameObject memory1, memory2, memory3, memory4;
     public GameObject logo;
-    public new Rigidbody rb;
+    public Rigidbody rb;
     public float playerSpeed;
     [SerializeField] private bool stopGame = true;
     private float textRate = 0.5f, nextText;
