@@ -123,10 +123,9 @@ public class PlayerScript : MonoBehaviour
         // direction after letting go.
         if (h != 0 || v != 0)
         {
-            float rot = 0;
             // Atan2(h, v) measures the angle from +z toward +x. Example: h=1, v=0 gives 90
             // degrees, so the player faces +x.
-            rot = Mathf.Atan2(h, v) * Mathf.Rad2Deg;
+            float rot = Mathf.Atan2(h, v) * Mathf.Rad2Deg;
             transform.rotation = Quaternion.AngleAxis(rot, Vector3.up);
 
         }
